@@ -9,9 +9,9 @@ using System.Collections.Generic;
 public class UI_PopUp_Option : PopUp {
 
 	[SerializeField]	private UILabel				txt_Version;
-	[SerializeField]	private UISprite[]			img_Language;
-	[SerializeField]	private GameObject[]		img_SoundSelect;
-	[SerializeField]	private GameObject[]		img_Noti_Select;
+	[SerializeField]	private UISprite[]			img_Language = new UISprite[5];
+	[SerializeField]	private GameObject[]		img_SoundSelect = new GameObject[2];
+	[SerializeField]	private GameObject[]		img_Noti_Select = new GameObject[1];
 	[SerializeField]	private UISlider			bgmSlider;
 	[SerializeField]	private UILabel				txt_Cupon;
 	[SerializeField]	private PopUp_Inside		OtherInfo;
