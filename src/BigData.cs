@@ -375,7 +375,7 @@ public class BigData
         //리스트 수가 같을때 체크
         if (DataList.Count == _Sub.Count)
         {
-            if (DataList[DataList.Count - 1] < _Sub[_Sub.Count - 1])
+            if (ECompareType.Low == Compare(_Sub))
             {
                 return false;
             }
@@ -387,11 +387,12 @@ public class BigData
         {
             if (DataList[i] < _Sub[i])
             {
-                if (0 < DataList[i+1])
-                {
-                    DataList[i + 1] -= 1;
-                    iRest = 1000;
-                }
+                // 윗자리가 0이면 999로 채우며 0이 아닌 자리에서 빌려온다
+                int j = i + 1;
+                while (0 == DataList[j])
+                    DataList[j++] = 999;
+                DataList[j] -= 1;
+                iRest = 1000;
             }
 
             if (DataList[i] + iRest < _Sub[i])
@@ -407,7 +408,7 @@ public class BigData
             iRest = 0;
         }
 
-        if (DataList[DataList.Count - 1] <= 0)
+        while (0 < DataList.Count && DataList[DataList.Count - 1] <= 0)
         {
             DataList.RemoveAt(DataList.Count - 1);
         }
