@@ -356,9 +356,8 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random s_Random = new System.Random();
+        private static readonly System.Random s_Random = new System.Random();
 
-        public static void InitState(int _seed) { s_Random = new System.Random(_seed); }
         public static int Range(int _min, int _max) { return s_Random.Next(_min, _max); }
         public static float Range(float _min, float _max) { return _min + (float)s_Random.NextDouble() * (_max - _min); }
     }
