@@ -60,7 +60,7 @@ public class BigData
                 DataList.Add(_Add[i]);
             }
 
-            iRest = (uint)(DataList[i] * 0.001f);
+            iRest = (uint)(DataList[i] / 1000);
             DataList[i] = DataList[i] % 1000;
         }
 
@@ -74,7 +74,7 @@ public class BigData
 
                 DataList[i] += iRest;
 
-                iRest = (uint)(DataList[i] * 0.001f);
+                iRest = (uint)(DataList[i] / 1000);
                 DataList[i] = DataList[i] % 1000;
             }
         }
@@ -94,7 +94,7 @@ public class BigData
         {
             DataList[_iUnit] += _iAdd;
 
-            iRest = (uint)(DataList[_iUnit] * 0.001f);
+            iRest = (uint)(DataList[_iUnit] / 1000);
             DataList[_iUnit] = DataList[_iUnit] % 1000;
 
             for (int i = _iUnit+1; i < DataList.Count; i++)
@@ -104,7 +104,7 @@ public class BigData
 
                 DataList[i] += iRest;
 
-                iRest = (uint)(DataList[i] * 0.001f);
+                iRest = (uint)(DataList[i] / 1000);
                 DataList[i] = DataList[i] % 1000;
             }
         }
@@ -122,7 +122,7 @@ public class BigData
                 }
             }
 
-            iRest = (uint)(DataList[_iUnit] * 0.001f);
+            iRest = (uint)(DataList[_iUnit] / 1000);
             DataList[_iUnit] = DataList[_iUnit] % 1000;
         }
 
@@ -145,7 +145,7 @@ public class BigData
             DataList.Add(_iAdd);
         }
 
-        iRest = (ulong)(DataList[0] * 0.001f);
+        iRest = (ulong)(DataList[0] / 1000);
         DataList[0] = DataList[0] % 1000;
 
         if (iRest != 0 && 1 < DataList.Count)
@@ -157,7 +157,7 @@ public class BigData
 
                 DataList[i] += iRest;
 
-                iRest = (ulong)(DataList[i] * 0.001f);
+                iRest = (ulong)(DataList[i] / 1000);
                 DataList[i] = DataList[i] % 1000;
             }
         }
@@ -199,7 +199,7 @@ public class BigData
                 iRest = 0;
             }
 
-            iRest = (ulong)(DataList[i] * 0.001f);
+            iRest = (ulong)(DataList[i] / 1000);
             DataList[i] = DataList[i] % 1000;
         }
 
@@ -212,7 +212,7 @@ public class BigData
 
                 DataList[i] += iRest;
 
-                iRest = (ulong)(DataList[i] * 0.001f);
+                iRest = (ulong)(DataList[i] / 1000);
                 DataList[i] = DataList[i] % 1000;
             }
         }
@@ -240,7 +240,7 @@ public class BigData
                 iRest = 0;
             }
 
-            iRest = (ulong)(DataList[i] * 0.001f);
+            iRest = (ulong)(DataList[i] / 1000);
             DataList[i] = DataList[i] % 1000;
         }
 
@@ -285,7 +285,7 @@ public class BigData
                     iRest = 0;
                 }
 
-                iRest = (ulong)(DataList[i] * 0.001f);
+                iRest = (ulong)(DataList[i] / 1000);
                 DataList[i] = DataList[i] % 1000;
             }
         }
@@ -315,7 +315,7 @@ public class BigData
                     iRest = 0;
                 }
 
-                iRest = (ulong)(DataList[i] * 0.001f);
+                iRest = (ulong)(DataList[i] / 1000);
                 DataList[i] = DataList[i] % 1000;
             }
         }
@@ -329,6 +329,7 @@ public class BigData
         if (iRest != 0)
         {
             Returnner_Add(iRest);
+            iRest = 0;
         }
 
 
@@ -340,7 +341,7 @@ public class BigData
                 iRest = 0;
             }
 
-            iRest = (ulong)(DataList[i] * 0.001f);
+            iRest = (ulong)(DataList[i] / 1000);
             DataList[i] = DataList[i] % 1000;
         }
 
@@ -352,7 +353,7 @@ public class BigData
 
     private void Returnner_Add(ulong _iAdd)
     {
-        ulong iRest = (ulong)(_iAdd * 0.001f);
+        ulong iRest = (ulong)(_iAdd / 1000);
 
         DataList.Add(_iAdd % 1000);
 

@@ -46,6 +46,14 @@ public class WalletTests
         BigData half = Big(600, 1);
         half.Mul(2.5f);
         Assert.Equal(new List<ulong> { 0, 4 }, half.GetData());
+
+        BigData top = Big(500, 600);
+        top.Mul(2f);
+        Assert.Equal(new List<ulong> { 0, 201, 1 }, top.GetData());
+
+        BigData large = new BigData();
+        large.Add(999999999UL);
+        Assert.Equal(new List<ulong> { 999, 999, 999 }, large.GetData());
     }
 
     [Fact]
