@@ -98,6 +98,10 @@ public class EventSubtitle : MonoBehaviour
         // Stops every coroutine on this component, including the nested event and SubTitle
         // routines, so nothing keeps driving the dialogue after End destroys the object.
         StopAllCoroutines();
+        // Event_Tui holds Tui's animation until its last line; a skip releases it here instead.
+        var tui = MonoSingleton<MouseManager>.instance.GetMouseObj(GDE_Mouse_Type.GDE_Mouse_Tui);
+        if (GDE_Mouse_Type.GDE_Mouse_Tui == MouseEvent && null != tui)
+            tui.HoldAnimation(false);
         End();
     }
     #endregion

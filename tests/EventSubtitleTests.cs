@@ -42,23 +42,32 @@ public class EventSubtitleTests
     }
 
     [Fact]
-    public void TuiIntroductionHoldsTuiWhileTalking()
+    public void TuiIntroductionHoldsTuiWhileTalkingAndReleasesItOnSkip()
     {
-        Mouse tui = new GameObject("Mouse_Tui").AddComponent<Mouse>();
-        EventSubtitle subtitle = MonoSingleton<GameManager>.instance.SubtitleEvent(GDE_Mouse_Type.GDE_Mouse_Tui, delegate { m_Ended++; });
+        new GameObject("Mouse_Tui").AddComponent<Mouse>();
         UI_SpriteAni animation = GameObject.Find("Mouse_Tui/SpriteAni").GetComponent<UI_SpriteAni>();
+        EventSubtitle subtitle = TuiTalkingHeld();
+        PlayToEnd(subtitle);
+        Assert.True(animation.enabled);
+        Assert.Equal(1, m_Ended);
+
+        TuiTalkingHeld().OnEvent_Skip();
+        Assert.True(animation.enabled);
+        Assert.Equal(2, m_Ended);
+    }
+
+    private EventSubtitle TuiTalkingHeld()
+    {
+        EventSubtitle subtitle = MonoSingleton<GameManager>.instance.SubtitleEvent(GDE_Mouse_Type.GDE_Mouse_Tui, delegate { m_Ended++; });
         for (int i = 0; i < 3; i++)
         {
             Engine.Run(2f);
             subtitle.OnSubtitleClickEvent();
         }
         Engine.Run(2f);
-        Assert.False(animation.enabled);
+        Assert.False(GameObject.Find("Mouse_Tui/SpriteAni").GetComponent<UI_SpriteAni>().enabled);
         Assert.Equal("Event_Tui_3", Scene.Text("EventSubtitle/Subtitle_Text"));
-
-        PlayToEnd(subtitle);
-        Assert.True(animation.enabled);
-        Assert.Equal(1, m_Ended);
+        return subtitle;
     }
 
     [Fact]
