@@ -20,8 +20,8 @@ public class UI_PopUp_Costume : PopUp {
 		m_type = PopUpType.Costume;
 		base.InitDetail();
 
-		// 가챠 연출
-		if (_params[0] == 0)
+		// 가챠가 아니면 연출 없이 바로 상자를 보여준다 (가챠는 연출이 끝나면 OnEventFinishAniEnd)
+		if (_params[0] != 0)
 		{
 			MonoSingleton<SoundManager>.instance.PlayFx(Sound_Fx.gacha_end);
 			MonoSingleton<SoundManager>.instance.PlayFx(Sound_Fx.gacha_new);

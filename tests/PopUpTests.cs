@@ -120,6 +120,8 @@ public class PopUpTests
         Mouse tui = new GameObject("Mouse_Tui").AddComponent<Mouse>();
         Engine.Frame();
         m_PopUpMgr.OpenPopUp(PopUpType.Costume, 1, 0, (int)GDE_Mouse_Type.GDE_Mouse_Tui, 2);
+        Assert.True(Scene.Shown("Costume/BoxObj"));
+        Assert.False(Scene.Shown("Costume/GachaAniObj"));
         Assert.Equal("입기", Scene.Text("Costume/btnNo/txtLabel"));
         Tap("Costume/btnNo");
         Assert.Equal(30f, tui.transform.localPosition.y);
@@ -133,6 +135,7 @@ public class PopUpTests
         Assert.InRange(Scene.Wallet(CurrencyDataType.SunSeed), 30UL, 100UL);
 
         m_PopUpMgr.OpenPopUp(PopUpType.Costume, 0, -1, (int)GDE_Mouse_Type.GDE_Mouse_Rat, 0);
+        Assert.True(Scene.Shown("Costume/GachaAniObj"));
         Tap("Costume/btnYes");
         Assert.True(Scene.Shown("Costume"));
         Engine.Run(1.5f);
