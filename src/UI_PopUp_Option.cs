@@ -19,6 +19,7 @@ public class UI_PopUp_Option : PopUp {
 	[SerializeField]	private UILabel				txt_Save;
 
 	private bool saveProcess = false;
+	private IEnumerator saveRoutine;
 	private WaitForSeconds waitTime = new WaitForSeconds(1f);
 
 	protected override void InitDetail(params int[] _params)
@@ -275,7 +276,7 @@ public class UI_PopUp_Option : PopUp {
 
 		saveProcess = true;
 
-		StartCoroutine(SaveCoroutine());
+		StartCoroutine(saveRoutine = SaveCoroutine());
 
 		// Local data is flushed like an app pause before uploading, so the cloud gets the current
 		// state.
@@ -291,7 +292,7 @@ public class UI_PopUp_Option : PopUp {
 
 		// The dots loop also stops on its own once saveProcess is false, so the status text is set
 		// last here.
-		StopCoroutine(SaveCoroutine());
+		StopCoroutine(saveRoutine);
 		txt_Save.text = Localization.Get("Game_Save");
 	}
 
