@@ -350,7 +350,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object _message) { Console.WriteLine(_message); }
         public static void LogFormat(string _format, params object[] _args) { Console.WriteLine(_format, _args); }
     }
 
