@@ -82,7 +82,7 @@ public class BigData
         // 여기까지 봤는데도 남은 값이 있으면 새로운 자리 생성해야햠
         if (iRest != 0)
         {
-            Returnner_Add(iRest);
+            Rest_Add(iRest);
         }
     }
 
@@ -128,7 +128,7 @@ public class BigData
 
         if (iRest != 0)
         {
-            Returnner_Add(iRest);
+            Rest_Add(iRest);
         }
     }
 
@@ -145,7 +145,7 @@ public class BigData
             DataList.Add(_iAdd);
         }
 
-        iRest = (ulong)(DataList[0] / 1000);
+        iRest = DataList[0] / 1000;
         DataList[0] = DataList[0] % 1000;
 
         if (iRest != 0 && 1 < DataList.Count)
@@ -157,14 +157,14 @@ public class BigData
 
                 DataList[i] += iRest;
 
-                iRest = (ulong)(DataList[i] / 1000);
+                iRest = DataList[i] / 1000;
                 DataList[i] = DataList[i] % 1000;
             }
         }
 
         if (iRest != 0)
         {
-            Returnner_Add(iRest);
+            Rest_Add(iRest);
         }
     }
 
@@ -199,7 +199,7 @@ public class BigData
                 iRest = 0;
             }
 
-            iRest = (ulong)(DataList[i] / 1000);
+            iRest = DataList[i] / 1000;
             DataList[i] = DataList[i] % 1000;
         }
 
@@ -212,14 +212,14 @@ public class BigData
 
                 DataList[i] += iRest;
 
-                iRest = (ulong)(DataList[i] / 1000);
+                iRest = DataList[i] / 1000;
                 DataList[i] = DataList[i] % 1000;
             }
         }
 
         if (iRest != 0)
         {
-            Returnner_Add(iRest);
+            Rest_Add(iRest);
         }
     }
 
@@ -240,13 +240,13 @@ public class BigData
                 iRest = 0;
             }
 
-            iRest = (ulong)(DataList[i] / 1000);
+            iRest = DataList[i] / 1000;
             DataList[i] = DataList[i] % 1000;
         }
 
         if (iRest != 0)
         {
-            Returnner_Add(iRest);
+            Rest_Add(iRest);
         }
     }
 
@@ -263,10 +263,10 @@ public class BigData
         {
             for (int i = DataList.Count - iLimit; i < DataList.Count; i++)
             {
-                fRest = (float)DataList[i] * _fMul;
+                fRest = DataList[i] * _fMul;
                 DataList[i] = (ulong)fRest;
 
-                fRest = fRest - (float)DataList[i];
+                fRest = fRest - DataList[i];
 
                 // _fMul이 소수점 첫 자리까지만 곱해주도록 만들어짐
                 if (i != 0)
@@ -285,7 +285,7 @@ public class BigData
                     iRest = 0;
                 }
 
-                iRest = (ulong)(DataList[i] / 1000);
+                iRest = DataList[i] / 1000;
                 DataList[i] = DataList[i] % 1000;
             }
         }
@@ -293,10 +293,10 @@ public class BigData
         {
             for (int i = 0; i < DataList.Count; i++)
             {
-                fRest = (float)DataList[i] * _fMul;
+                fRest = DataList[i] * _fMul;
                 DataList[i] = (ulong)fRest;
 
-                fRest = fRest - (float)DataList[i];
+                fRest = fRest - DataList[i];
 
                 // _fMul이 소수점 첫 자리까지만 곱해주도록 만들어짐
                 if (i != 0)
@@ -315,25 +315,25 @@ public class BigData
                     iRest = 0;
                 }
 
-                iRest = (ulong)(DataList[i] / 1000);
+                iRest = DataList[i] / 1000;
                 DataList[i] = DataList[i] % 1000;
             }
         }
 
 
-        int RR = DataList.Count - iLimit - 1;
+        int iRestStart = DataList.Count - iLimit - 1;
 
-        if (RR < 0)
-            RR = 0;
+        if (iRestStart < 0)
+            iRestStart = 0;
 
         if (iRest != 0)
         {
-            Returnner_Add(iRest);
+            Rest_Add(iRest);
             iRest = 0;
         }
 
 
-        for (int i = RR; i < DataList.Count; i++)
+        for (int i = iRestStart; i < DataList.Count; i++)
         {
             if (iRest != 0)
             {
@@ -341,25 +341,25 @@ public class BigData
                 iRest = 0;
             }
 
-            iRest = (ulong)(DataList[i] / 1000);
+            iRest = DataList[i] / 1000;
             DataList[i] = DataList[i] % 1000;
         }
 
         if (iRest != 0)
         {
-            Returnner_Add(iRest);
+            Rest_Add(iRest);
         }
     }
 
-    private void Returnner_Add(ulong _iAdd)
+    private void Rest_Add(ulong _iAdd)
     {
-        ulong iRest = (ulong)(_iAdd / 1000);
+        ulong iRest = _iAdd / 1000;
 
         DataList.Add(_iAdd % 1000);
 
         if (iRest != 0)
         {
-            Returnner_Add(iRest);
+            Rest_Add(iRest);
         }
     }
 
