@@ -110,7 +110,7 @@ public static class Program
         foreach (EBuffType type in Enum.GetValues<EBuffType>())
             if (!buffs.IsDone(type))
                 Console.WriteLine("  [{0} buff] x{1} (angle {2:0}), {3:mm\\:ss} left ({4:P0})", type, buffs.GetBuffInfo(type).Multiple,
-                    buffs.GetBuffInfo(type).Angle, buffs.GetRemainTime(type), buffs.GetRamainPercent(type));
+                    buffs.GetBuffInfo(type).Angle, buffs.GetRemainTime(type), buffs.GetRemainPercent(type));
         foreach (KeyValuePair<string, string> push in LocalNotification.Scheduled)
             Console.WriteLine("  [notification] {0}: {1}", push.Key, push.Value);
     }

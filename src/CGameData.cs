@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 
 #region enum
@@ -68,12 +70,10 @@ public class PlayerBuffInfo
 
     public TimeSpan GetRemainTime(EBuffType _eType)
     {
-        var tt = (long)(GetBuffInfo(_eType).EndTime.Ticks) - MonoSingleton<TimeManager>.instance.GetRealTime.Ticks;
-        TimeSpan remainTime = new TimeSpan(tt);
-        return remainTime;
+        return new TimeSpan(GetBuffInfo(_eType).EndTime.Ticks - MonoSingleton<TimeManager>.instance.GetRealTime.Ticks);
     }
 
-    public float GetRamainPercent(EBuffType _eType)
+    public float GetRemainPercent(EBuffType _eType)
     {
         return ((float)GetRemainTime(_eType).TotalSeconds / GetBuffInfo(_eType).TotalSeconds);
     }
@@ -144,9 +144,8 @@ public class CurrencyInfo
 
         if (strData.Length != 0)
         {
-            System.IO.MemoryStream M = new System.IO.MemoryStream
-                    (System.Convert.FromBase64String(strData));
-            System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            MemoryStream M = new MemoryStream(Convert.FromBase64String(strData));
+            BinaryFormatter bf = new BinaryFormatter();
             ulData = (ulong)bf.Deserialize(M);
         }
 
@@ -161,9 +160,8 @@ public class CurrencyInfo
 
         if (strData.Length != 0)
         {
-            System.IO.MemoryStream M = new System.IO.MemoryStream
-                    (System.Convert.FromBase64String(strData));
-            System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            MemoryStream M = new MemoryStream(Convert.FromBase64String(strData));
+            BinaryFormatter bf = new BinaryFormatter();
             ulData = (ulong)bf.Deserialize(M);
         }
 
@@ -171,13 +169,12 @@ public class CurrencyInfo
         DataStringEvent(_eType, ulData);
 
         //형식변환
-        System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bin_tmp = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-        System.IO.MemoryStream M_tmp = new System.IO.MemoryStream();
+        BinaryFormatter bin_tmp = new BinaryFormatter();
+        MemoryStream M_tmp = new MemoryStream();
         bin_tmp.Serialize(M_tmp, ulData);
-        string m_strtmp = System.Convert.ToBase64String(M_tmp.GetBuffer());
 
         //정리
-        SetDataString(_eType, m_strtmp);
+        SetDataString(_eType, Convert.ToBase64String(M_tmp.GetBuffer()));
     }
 
     //캐스팅 필요없는 데이터에 차감시키기
@@ -188,9 +185,8 @@ public class CurrencyInfo
 
         if (strData.Length != 0)
         {
-            System.IO.MemoryStream M = new System.IO.MemoryStream
-                    (System.Convert.FromBase64String(strData));
-            System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            MemoryStream M = new MemoryStream(Convert.FromBase64String(strData));
+            BinaryFormatter bf = new BinaryFormatter();
             ulData = (ulong)bf.Deserialize(M);
         }
 
@@ -203,13 +199,12 @@ public class CurrencyInfo
         DataStringEvent(_eType, ulData);
 
         //형식변환
-        System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bin_tmp = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-        System.IO.MemoryStream M_tmp = new System.IO.MemoryStream();
+        BinaryFormatter bin_tmp = new BinaryFormatter();
+        MemoryStream M_tmp = new MemoryStream();
         bin_tmp.Serialize(M_tmp, ulData);
-        string m_strtmp = System.Convert.ToBase64String(M_tmp.GetBuffer());
 
         //정리
-        SetDataString(_eType, m_strtmp);
+        SetDataString(_eType, Convert.ToBase64String(M_tmp.GetBuffer()));
 
         return true;
     }

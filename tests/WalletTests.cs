@@ -141,7 +141,7 @@ public class WalletTests
         Engine.Run(30f);
         Assert.False(buffs.IsDone(EBuffType.Food));
         Assert.InRange(buffs.GetRemainTime(EBuffType.Food).TotalSeconds, 29.5, 30.5);
-        Assert.InRange(buffs.GetRamainPercent(EBuffType.Food), 0.49f, 0.51f);
+        Assert.InRange(buffs.GetRemainPercent(EBuffType.Food), 0.49f, 0.51f);
         Assert.True(buffs.IsDone(EBuffType.Water));
 
         Scene.Restart();
