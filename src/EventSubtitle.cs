@@ -65,7 +65,7 @@ public class EventSubtitle : MonoBehaviour
         // Width is scaled so the text box keeps its proportions at a fixed 1280-unit reference
         // height. For example, on a 1080x1920 screen (height 1080) this gives (1280 / 1080) * 1920
         // = 2275. The height is always 213.
-        int _nWidth = (int)((1280.0f / (float)Screen.height) * Screen.width);
+        int _nWidth = (int)((1280.0f / Screen.height) * Screen.width);
         TextBoxBG.SetDimensions(_nWidth, _nHeight);
 
         // With a banner showing, the skip button is moved down 200 units.
@@ -597,7 +597,7 @@ public class EventSubtitle : MonoBehaviour
     {
         // Creates the cat before the dialogue, so the player sees it while it is being talked
         // about.
-        MonoSingleton<UIManager>.instance.TryCreatCatBothering();
+        MonoSingleton<UIManager>.instance.TryCreateCatBothering();
         BgAlpha(0.0f, 0.5f);
 
         Subtitle_Char.Init(true, EventSubtitle_Char.Tui.Fright, EventSubtitle_Char.Other.None);

@@ -108,7 +108,7 @@ public class UIManager : MonoSingleton<UIManager>
     //===================================================
     // 방해꾼
     //===================================================
-    public void TryCreatCatBothering()
+    public void TryCreateCatBothering()
     {
         if (false == obj_Cat.activeSelf)
             obj_Cat.SetActive(true);

@@ -28,7 +28,7 @@ public class UI_PopUp_Camera : PopUp
 #if UNITY_ANDROID
 		if (UniAndroidPermission.IsPermitted(AndroidPermission.WRITE_EXTERNAL_STORAGE) == false)
 		{
-			MonoSingleton<UIManager>.instance.TryOpenPopUp(PopUpBtnType.TwoBtn, Localization.Get("Permission"), Localization.Get("Permission_Explain"), _btn1Event: PremissionRequest);
+			MonoSingleton<UIManager>.instance.TryOpenPopUp(PopUpBtnType.TwoBtn, Localization.Get("Permission"), Localization.Get("Permission_Explain"), _btn1Event: PermissionRequest);
 		}
 		else
 			MonoSingleton<GameManager>.instance.Share();
@@ -57,7 +57,7 @@ public class UI_PopUp_Camera : PopUp
 	}
 
 #if UNITY_ANDROID
-	public void PremissionRequest()
+	public void PermissionRequest()
 	{
 		UniAndroidPermission.RequestPremission(AndroidPermission.READ_EXTERNAL_STORAGE,
 			() => { return; }, () => { return; }

@@ -111,9 +111,9 @@ public class UI_PopUp_Costume : PopUp {
 		if (isSell)
 		{
 			//판매
-			int sion = UnityEngine.Random.Range(30, 101); // 30~100;
-			MonoSingleton<UIManager>.instance.TryOpenPopUp(PopUpBtnType.OneBtn, Localization.Get("Sale_Chstume"), string.Format(Localization.Get("Sale_Chstume_explain"), sion));
-			GameData.GetInstance().AddData(CurrencyDataType.SunSeed, sion);
+			int price = UnityEngine.Random.Range(30, 101); // 30~100;
+			MonoSingleton<UIManager>.instance.TryOpenPopUp(PopUpBtnType.OneBtn, Localization.Get("Sale_Chstume"), string.Format(Localization.Get("Sale_Chstume_explain"), price));
+			GameData.GetInstance().AddData(CurrencyDataType.SunSeed, price);
 		}
 		else
 		{

@@ -281,7 +281,7 @@ public class UI_PopUp_Option : PopUp {
 		// Local data is flushed like an app pause before uploading, so the cloud gets the current
 		// state.
 		MonoSingleton<LocalDataManager>.instance.OnApplicationPause(true);
-		MonoSingleton<GameManager>.instance.CloudSaveProcess(delegate() { SaveProcessComplete(); });
+		MonoSingleton<GameManager>.instance.CloudSaveProcess(SaveProcessComplete);
 	}
 	public void Cloud_Load()
 	{

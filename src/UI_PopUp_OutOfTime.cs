@@ -19,7 +19,7 @@ public class UI_PopUp_OutOfTime : PopUp {
 
 		if (0 < _params.Length)
 		{
-			Btn_AD.gameObject.SetActive(0 < _params[0] ? true : false);
+			Btn_AD.gameObject.SetActive(0 < _params[0]);
 			Btn_AD.btnEvent = OnEvent_PlayAD;
 
 			Btn_AD.SetString( string.Format(Localization.Get("AD_Button"), 5) );
